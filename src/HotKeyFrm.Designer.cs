@@ -1,0 +1,128 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DrareNex
+{
+    partial class HotKeyFrm
+    {
+        private void InitializeComponent()
+        {
+            this.lblHotKey = new Label();
+            this.tbHotKey = new TextBox();
+            this.lblLogin = new Label();
+            this.tbLogin = new TextBox();
+            this.lblPassword = new Label();
+            this.tbPassword = new TextBox();
+            this.lblServer = new Label();
+            this.tbServer = new TextBox();
+            this.lblPort = new Label();
+            this.nudPort = new NumericUpDown();
+            this.lblScenario = new Label();
+            this.tbScenario = new TextBox();
+            this.lblInner = new Label();
+            this.tbInner = new TextBox();
+            this.cbUseClient = new CheckBox();
+            this.cbCalltoTel = new CheckBox();
+            this.btnOk = new Button();
+            this.lblHotKey.AutoSize = true;
+            this.lblHotKey.Location = new Point(12, 15);
+            this.lblHotKey.Name = "lblHotKey";
+            this.lblHotKey.Text = "Горячая клавиша";
+            this.tbHotKey.Location = new Point(130, 12);
+            this.tbHotKey.Name = "tbHotKey";
+            this.tbHotKey.Size = new Size(110, 20);
+            this.tbHotKey.KeyDown += new KeyEventHandler(this.tbHotKey_KeyDown);
+            this.lblLogin.AutoSize = true;
+            this.lblLogin.Location = new Point(12, 41);
+            this.lblLogin.Name = "lblLogin";
+            this.lblLogin.Text = "Логин";
+            this.tbLogin.Location = new Point(130, 38);
+            this.tbLogin.Name = "tbLogin";
+            this.lblPassword.AutoSize = true;
+            this.lblPassword.Location = new Point(12, 67);
+            this.lblPassword.Name = "lblPassword";
+            this.lblPassword.Text = "Пароль";
+            this.tbPassword.Location = new Point(130, 64);
+            this.tbPassword.Name = "tbPassword";
+            this.tbPassword.PasswordChar = '*';
+            this.lblServer.AutoSize = true;
+            this.lblServer.Location = new Point(12, 93);
+            this.lblServer.Name = "lblServer";
+            this.lblServer.Text = "Сервер";
+            this.tbServer.Location = new Point(130, 90);
+            this.tbServer.Name = "tbServer";
+            this.lblPort.AutoSize = true;
+            this.lblPort.Location = new Point(12, 119);
+            this.lblPort.Name = "lblPort";
+            this.lblPort.Text = "Порт";
+            this.nudPort.Location = new Point(130, 116);
+            this.nudPort.Name = "nudPort";
+            this.nudPort.Maximum = new decimal(new int[] { 32767, 0, 0, 0 });
+            this.lblScenario.AutoSize = true;
+            this.lblScenario.Location = new Point(12, 145);
+            this.lblScenario.Name = "lblScenario";
+            this.lblScenario.Text = "Сценарий";
+            this.tbScenario.Location = new Point(130, 142);
+            this.tbScenario.Name = "tbScenario";
+            this.lblInner.AutoSize = true;
+            this.lblInner.Location = new Point(12, 171);
+            this.lblInner.Name = "lblInner";
+            this.lblInner.Text = "Внутренний номер";
+            this.tbInner.Location = new Point(130, 168);
+            this.tbInner.Name = "tbInner";
+            this.cbUseClient.AutoSize = true;
+            this.cbUseClient.Location = new Point(12, 197);
+            this.cbUseClient.Name = "cbUseClient";
+            this.cbUseClient.Text = "Звонить через клиент";
+            this.cbCalltoTel.AutoSize = true;
+            this.cbCalltoTel.Location = new Point(12, 220);
+            this.cbCalltoTel.Name = "cbCalltoTel";
+            this.cbCalltoTel.Text = "Открывать ссылки callto: и tel:";
+            this.btnOk.Location = new Point(165, 248);
+            this.btnOk.Name = "btnOk";
+            this.btnOk.Text = "OK";
+            this.btnOk.Click += new EventHandler(this.btnOk_Click);
+            this.ClientSize = new Size(252, 283);
+            this.Controls.Add(this.lblHotKey);
+            this.Controls.Add(this.tbHotKey);
+            this.Controls.Add(this.lblLogin);
+            this.Controls.Add(this.tbLogin);
+            this.Controls.Add(this.lblPassword);
+            this.Controls.Add(this.tbPassword);
+            this.Controls.Add(this.lblServer);
+            this.Controls.Add(this.tbServer);
+            this.Controls.Add(this.lblPort);
+            this.Controls.Add(this.nudPort);
+            this.Controls.Add(this.lblScenario);
+            this.Controls.Add(this.tbScenario);
+            this.Controls.Add(this.lblInner);
+            this.Controls.Add(this.tbInner);
+            this.Controls.Add(this.cbUseClient);
+            this.Controls.Add(this.cbCalltoTel);
+            this.Controls.Add(this.btnOk);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.Name = "HotKeyFrm";
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "Настройки DrareNex v1.1";
+        }
+
+        private Label lblHotKey;
+        private TextBox tbHotKey;
+        private Label lblLogin;
+        private TextBox tbLogin;
+        private Label lblPassword;
+        private TextBox tbPassword;
+        private Label lblServer;
+        private TextBox tbServer;
+        private Label lblPort;
+        private NumericUpDown nudPort;
+        private Label lblScenario;
+        private TextBox tbScenario;
+        private Label lblInner;
+        private TextBox tbInner;
+        private CheckBox cbUseClient;
+        private CheckBox cbCalltoTel;
+        private Button btnOk;
+    }
+}

@@ -25,6 +25,7 @@ static Window owner, top; /* the registered window and its top-level ancestor */
 static char *page;        /* below 2 GiB: a pointer must fit a 32-bit ClientMessage value */
 static XErrorHandler chained;
 static Atom copy;         /* the property that carries WM_COPYDATA's wParam and bytes */
+static Atom post_atom, net_wm_name;
 
 static int on_error(Display *d, XErrorEvent *e)
 {
@@ -40,6 +41,8 @@ static Display *display(void)
     if (!dpy && (dpy = XOpenDisplay(NULL))) {
         chained = XSetErrorHandler(on_error);
         copy = XInternAtom(dpy, "_USER32_COPYDATA", False);
+        post_atom = XInternAtom(dpy, "_SWF_PostMessageAtom", False);
+        net_wm_name = XInternAtom(dpy, "_NET_WM_NAME", False);
     }
     return dpy;
 }
@@ -59,7 +62,7 @@ static void post(Window hwnd, long msg, long wparam, long lparam)
     memset(&e, 0, sizeof e);
     e.xclient.type = ClientMessage;
     e.xclient.window = hwnd;
-    e.xclient.message_type = XInternAtom(dpy, "_SWF_PostMessageAtom", False);
+    e.xclient.message_type = post_atom;
     e.xclient.format = 32;
     e.xclient.data.l[0] = hwnd;
     e.xclient.data.l[1] = msg;
@@ -211,7 +214,7 @@ int FindWindow(const char *cls, const char *title)
     if (!display() || !title || !XQueryTree(dpy, DefaultRootWindow(dpy), &root, &parent, &kids, &n))
         return 0;
     for (i = 0; i < n && !found; i++)
-        if (named(kids[i], XInternAtom(dpy, "_NET_WM_NAME", False), title) || named(kids[i], XA_WM_NAME, title))
+        if (named(kids[i], net_wm_name, title) || named(kids[i], XA_WM_NAME, title))
             found = kids[i];
     if (kids)
         XFree(kids);

@@ -65,6 +65,8 @@ namespace DrareNex.Tests
             Assert.Equal(Number, request.QueryString["startparam1"]);
             Assert.Equal("operator", request.QueryString["startparam2"]);
             Assert.Equal("101", request.QueryString["startparam3"]);
+            Serve(delegate { new LanvariaCaller().CallNumber(Number); });
+            Assert.NotNull(Serve(delegate { new LanvariaCaller().CallNumber(Number); }));
 
             Settings.Default.Scenario = "";
             Assert.Null(Serve(delegate { new LanvariaCaller().CallNumber(Number); }));

@@ -18,7 +18,7 @@ namespace DrareNex
             Settings s = Settings.Default;
             tbHotKey.Text = HotKeyText();
             tbLogin.Text = s.Login;
-            tbPassword.Text = Utils.GetP(s.Password);
+            tbPassword.Text = Utils.DecodePassword(s.Password);
             tbServer.Text = s.Server;
             nudPort.Value = s.Port;
             tbScenario.Text = s.Scenario;
@@ -61,7 +61,7 @@ namespace DrareNex
             s.Mod = Mod;
             s.Key = Key;
             s.Login = tbLogin.Text;
-            s.Password = Utils.SetP(tbPassword.Text);
+            s.Password = Utils.EncodePassword(tbPassword.Text);
             s.Server = tbServer.Text;
             s.Port = (short)nudPort.Value;
             s.Scenario = tbScenario.Text;

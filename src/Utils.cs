@@ -13,18 +13,14 @@ namespace DrareNex
 
     static class Utils
     {
-        public static string SetP(string p)
+        public static string EncodePassword(string password)
         {
-            byte[] byt = new UTF8Encoding().GetBytes(p);
-            string encodedPassword = System.Convert.ToBase64String(byt);
-            return encodedPassword;
+            return Convert.ToBase64String(new UTF8Encoding().GetBytes(password));
         }
 
-        public static string GetP(string ep)
+        public static string DecodePassword(string encodedPassword)
         {
-            byte[] b = System.Convert.FromBase64String(ep);
-            string decodedPassword = new UTF8Encoding().GetString(b);
-            return decodedPassword;
+            return new UTF8Encoding().GetString(Convert.FromBase64String(encodedPassword));
         }
 
         public static void RegisterProtocol(string protocol, string execPath)

@@ -25,7 +25,7 @@ namespace DrareNex.Tests
             Logger.FileName = Path.GetTempFileName();
             Settings.Default.Port = 4071;
             Settings.Default.Login = "operator";
-            Settings.Default.Password = Utils.SetP("пароль");
+            Settings.Default.Password = Utils.EncodePassword("пароль");
             Settings.Default.UseClient = true;
         }
 
@@ -91,7 +91,7 @@ namespace DrareNex.Tests
                 Assert.Equal((uint)(Modifiers.CONTROL | Modifiers.SHIFT), Settings.Default.Mod);
                 Assert.Equal((uint)Keys.F12, Settings.Default.Key);
                 Assert.Equal("agent", Settings.Default.Login);
-                Assert.Equal(Utils.SetP("секрет"), Settings.Default.Password);
+                Assert.Equal(Utils.EncodePassword("секрет"), Settings.Default.Password);
                 Assert.Contains(Application.ExecutablePath, (string)Registry.GetValue(@"HKEY_CLASSES_ROOT\callto\shell\open\command", "", ""));
             }
         }

@@ -77,11 +77,10 @@ namespace DrareNex
                     {
                         if (args[i] == "-callto")
                         {
-                            int num;
                             MessageHelper mh = new MessageHelper();
-                            int num2 = mh.GetWindowId(null, "Настройки DrareNex v1.1");
-                            num = args[i + 1].IndexOf(":") > 0 ? args[i + 1].IndexOf(":") + 1 : 0;
-                            mh.SendWindowsStringMessage(num2, 0, args[i + 1].Substring(num));
+                            int hWnd = mh.GetWindowId(null, "Настройки DrareNex v1.1");
+                            int start = args[i + 1].IndexOf(":") > 0 ? args[i + 1].IndexOf(":") + 1 : 0;
+                            mh.SendWindowsStringMessage(hWnd, 0, args[i + 1].Substring(start));
                         }
                     }
                 }
